@@ -8,17 +8,15 @@ using YAPYAP;
 
 new GameObject("BepInEx_Manager").AddComponent<DogeHeadPlugin>();
 
-Pawn[] pawns = { Spawn("Pawn 1"), Spawn("Pawn 2") };
+Pawn[] pawns = { Game.Spawn("Pawn 1"), Game.Spawn("Pawn 2") };
 foreach (Pawn pawn in pawns)
 {
+    // As the network layer does when the pawn spawns on the client.
     pawn.PawnMaterial.OnStartClient();
-    Transform head = pawn.GetComponentsInChildren<Transform>().First(t => t.name == "CH-Head");
-    Transform hat = pawn.GetComponentsInChildren<Transform>().First(t => t.name == "CL-Hat-01");
-    foreach (Transform model in head)
-    {
-        Console.WriteLine($"{pawn.name}: {model.name} on CH-Head at {model.localPosition}, shader {model.GetComponentsInChildren<Renderer>()[0].material.shader.name}");
-    }
-    Console.WriteLine($"{pawn.name}: CL-Hat-01 at {hat.localPosition}");
+    Transform[] bones = pawn.GetComponentsInChildren<Transform>();
+    Transform model = bones.FirstOrDefault(t => t.parent?.name == "CH-Head");
+    Console.WriteLine($"{pawn.name}: {model?.name ?? "nothing"} on CH-Head at {model?.localPosition}, shader {model?.GetComponentsInChildren<Renderer>()[0].material.shader.name}");
+    Console.WriteLine($"{pawn.name}: CL-Hat-01 at {bones.First(t => t.name == "CL-Hat-01").localPosition}");
 }
 
 string[] frames = { "visible", "hidden", "polymorphed", "visible again" };
@@ -34,22 +32,28 @@ foreach (string frame in frames)
     }
 }
 
-static Pawn Spawn(string name)
+/// <summary>
+/// The game's part: builds a pawn as the game does, before it starts on the client.
+/// </summary>
+public static class Game
 {
-    GameObject root = new GameObject(name);
-    Pawn pawn = root.AddComponent<Pawn>();
-    pawn.PawnMaterial = root.AddComponent<PawnMaterial>();
-    Renderer body = Child(root.transform, "Body").gameObject.AddComponent<Renderer>();
-    body.sharedMaterial = new Material(new Shader { name = "Pawn/Toon" });
-    pawn.PawnMaterial.rendererSetups = new[] { new PawnMaterial.RendererSetup { targetRenderer = body } };
-    Child(Child(root.transform, "CH-Spine"), "CH-Head");
-    Child(root.transform, "CL-Hat-01");
-    return pawn;
-}
+    public static Pawn Spawn(string name)
+    {
+        GameObject root = new GameObject(name);
+        Pawn pawn = root.AddComponent<Pawn>();
+        pawn.PawnMaterial = root.AddComponent<PawnMaterial>();
+        Renderer body = Child(root.transform, "Body").gameObject.AddComponent<Renderer>();
+        body.sharedMaterial = new Material(new Shader { name = "Pawn/Toon" });
+        pawn.PawnMaterial.rendererSetups = new[] { new PawnMaterial.RendererSetup { targetRenderer = body } };
+        Child(Child(root.transform, "CH-Spine"), "CH-Head");
+        Child(root.transform, "CL-Hat-01");
+        return pawn;
+    }
 
-static Transform Child(Component parent, string name)
-{
-    Transform child = new GameObject(name).transform;
-    child.parent = parent.transform;
-    return child;
+    private static Transform Child(Component parent, string name)
+    {
+        Transform child = new GameObject(name).transform;
+        child.parent = parent.transform;
+        return child;
+    }
 }

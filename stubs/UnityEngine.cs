@@ -11,7 +11,6 @@ namespace UnityEngine
 {
     public enum HideFlags
     {
-        None = 0,
         HideAndDontSave = 61
     }
 
@@ -25,13 +24,6 @@ namespace UnityEngine
         /// </summary>
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
-            GameObject clone = Clone(original, parent);
-            clone.name = original.name + "(Clone)";
-            return clone;
-        }
-
-        private static GameObject Clone(GameObject original, Transform parent)
-        {
             GameObject clone = new GameObject(original.name);
             clone.transform.parent = parent;
             clone.transform.localPosition = original.transform.localPosition;
@@ -42,7 +34,7 @@ namespace UnityEngine
             }
             foreach (Transform child in original.transform)
             {
-                Clone(child.gameObject, clone.transform);
+                Instantiate(child.gameObject, clone.transform);
             }
             return clone;
         }
@@ -85,17 +77,7 @@ namespace UnityEngine
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                foreach (T found in t.gameObject.components.OfType<T>())
-                {
-                    return found;
-                }
-            }
-            return default;
-        }
+        public T GetComponentInParent<T>() where T : Component => gameObject.components.OfType<T>().FirstOrDefault() ?? transform.parent?.GetComponentInParent<T>();
 
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
     }
@@ -106,7 +88,7 @@ namespace UnityEngine
         private Transform parentTransform;
 
         public Vector3 localPosition;
-        public Quaternion localRotation = new Quaternion(0f, 0f, 0f, 1f);
+        public Quaternion localRotation;
 
         public Transform parent
         {
@@ -149,7 +131,7 @@ namespace UnityEngine
 
         internal void Call(string message)
         {
-            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(this, null);
+            GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
         }
     }
 
@@ -185,10 +167,8 @@ namespace UnityEngine
             this.shader = shader;
         }
 
-        public Material(Material source)
+        public Material(Material source) : this(source.shader)
         {
-            name = source.name;
-            shader = source.shader;
         }
     }
 
@@ -214,14 +194,6 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
         /// <summary>
         /// The rotation by z degrees about the z axis, then x about the x axis, then y about the y axis.
         /// </summary>
@@ -231,11 +203,13 @@ namespace UnityEngine
             double cx = Math.Cos(x * h), sx = Math.Sin(x * h);
             double cy = Math.Cos(y * h), sy = Math.Sin(y * h);
             double cz = Math.Cos(z * h), sz = Math.Sin(z * h);
-            return new Quaternion(
-                (float)(cy * sx * cz + sy * cx * sz),
-                (float)(sy * cx * cz - cy * sx * sz),
-                (float)(cy * cx * sz - sy * sx * cz),
-                (float)(cy * cx * cz + sy * sx * sz));
+            return new Quaternion
+            {
+                x = (float)(cy * sx * cz + sy * cx * sz),
+                y = (float)(sy * cx * cz - cy * sx * sz),
+                z = (float)(cy * cx * sz - sy * sx * cz),
+                w = (float)(cy * cx * cz + sy * sx * sz)
+            };
         }
     }
 
